@@ -523,6 +523,7 @@ public class 小兵战斗 : MonoBehaviour
                     // lowers the enemy count and the other way round. The victory check runs only
                     // after a death.
                     Destroy(敌人脚本.gameObject);
+                    敌人脚本.transform.SetParent(null);//马上离开格子,同一帧到达的攻击不会再算它一次
                     if (属于阵营 == 0)
                     {
                         战场脚本.敌人小兵数量--;

@@ -165,6 +165,12 @@ public class 广告 : MonoBehaviour
             {
                 gg.市场脚本.点开市场();
             }
+            else if (gg.看广告类型 == 4)
+            {
+                gg.招募脚本.进入招募页面();
+                gg.招募脚本.点击招募按钮刷新招募队伍池(3);
+                gg.提示脚本.提示("一队高级职业出现在您的面前!");
+            }
             else if (gg.看广告类型 != 4)
             {
                 // Rescues 30% of the team, rounded down. Example: 队伍人数 17 gives 5. Each pass

@@ -231,7 +231,7 @@ public class 场景
         {
             return "看不到这个控件: " + 路径;
         }
-        string 状态 = 状态说明(c);
+        string 状态 = 状态说明(c, 可见顺序());
         if (状态 != "")
         {
             return 路径 + 状态 + ",不能操作";
@@ -240,9 +240,8 @@ public class 场景
         return "";
     }
 
-    string 状态说明(Selectable c)
+    string 状态说明(Selectable c, List<GameObject> 顺序)
     {
-        List<GameObject> 顺序 = 可见顺序();
         int i = 顺序.IndexOf(c.gameObject);
         if (面板.Any(p => 顺序.IndexOf(p) > i))
         {
@@ -316,6 +315,7 @@ public class 场景
     public string 显示()
     {
         StringBuilder sb = new StringBuilder();
+        List<GameObject> 顺序 = 可见顺序();
         void 写(Transform t, string 前缀)
         {
             for (int i = 0; i < t.childCount; i++)
@@ -334,15 +334,15 @@ public class 场景
                 if (按 != null)
                 {
                     Transform 标签 = c.Find("Text");
-                    sb.AppendLine("<" + 路径 + ">" + (标签 == null ? "" : " " + 标签.GetComponent<Text>().text) + 状态说明(按));
+                    sb.AppendLine("<" + 路径 + ">" + (标签 == null ? "" : " " + 标签.GetComponent<Text>().text) + 状态说明(按, 顺序));
                 }
                 else if (开关 != null)
                 {
-                    sb.AppendLine("<" + 路径 + "> " + (开关.isOn ? "开" : "关") + 状态说明(开关));
+                    sb.AppendLine("<" + 路径 + "> " + (开关.isOn ? "开" : "关") + 状态说明(开关, 顺序));
                 }
                 else if (滑动条 != null)
                 {
-                    sb.AppendLine("<" + 路径 + "> " + 滑动条.value + " [" + 滑动条.minValue + "~" + 滑动条.maxValue + "]" + 状态说明(滑动条));
+                    sb.AppendLine("<" + 路径 + "> " + 滑动条.value + " [" + 滑动条.minValue + "~" + 滑动条.maxValue + "]" + 状态说明(滑动条, 顺序));
                 }
                 else if (文本 != null && 文本.text != "" && !(c.name == "Text" && t.GetComponent<Button>() != null))
                 {

@@ -171,7 +171,7 @@ public class 广告 : MonoBehaviour
                 gg.招募脚本.点击招募按钮刷新招募队伍池(3);
                 gg.提示脚本.提示("一队高级职业出现在您的面前!");
             }
-            else if (gg.看广告类型 != 4)
+            else if (gg.看广告类型 == 5)
             {
                 // Rescues 30% of the team, rounded down. Example: 队伍人数 17 gives 5. Each pass
                 // clears one random slot in 0..49, and the same slot can be drawn more than once.

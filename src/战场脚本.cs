@@ -115,14 +115,16 @@ public class 战场脚本 : MonoBehaviour
         }
 
         牧师开关.isOn = 玩家.单例.牧师治疗;
-        // AddListener runs on every entry and listeners are never removed, so repeated battles
-        // stack duplicate callbacks. They all write the same flag, so the end result matches.
+        // The last entry's listeners are removed first, so repeated battles keep one each.
+        牧师开关.onValueChanged.RemoveAllListeners();
         牧师开关.onValueChanged.AddListener(改变牧师攻击);
 
         远程开关.isOn = 玩家.单例.远程射击;
+        远程开关.onValueChanged.RemoveAllListeners();
         远程开关.onValueChanged.AddListener(改变弓箭手攻击);
 
         法师开关.isOn = 玩家.单例.法师施法;
+        法师开关.onValueChanged.RemoveAllListeners();
         法师开关.onValueChanged.AddListener(改变法师攻击);
 
         // The grid has 5 columns spaced 185 apart, x from -370 to 370. After the fifth slot x

@@ -39,7 +39,11 @@ public class 攻击文字 : MonoBehaviour
             Transform tra = transform.parent.Find("队伍兵种(Clone)");
             目标 = tra == null ? null : tra.GetComponent<小兵战斗>();
         }
-        攻击者.攻击文字到达目标地点开始进行命中计算和伤害判断(目标, 攻击类型, 战斗力);
+        //攻击者已死的不再结算:胜负已定后对方全死,这样不会再判一次胜负
+        if (攻击者 != null)
+        {
+            攻击者.攻击文字到达目标地点开始进行命中计算和伤害判断(目标, 攻击类型, 战斗力);
+        }
         Destroy(gameObject);
     }
 }

@@ -89,7 +89,7 @@ public class 市场交易 : MonoBehaviour
         else
         {
             商品数量 = (int)v;
-            消耗或者赚取的金币 = (int)(v);
+            消耗或者赚取的金币 = (int)v;
             当前消耗金币文本.text = 消耗或者赚取的金币.ToString();
         }
     }
@@ -101,9 +101,9 @@ public class 市场交易 : MonoBehaviour
     public void 购买和出售商品()
     {
         交易详情页面.SetActive(true);
-        最小值文本.text = Mathf.FloorToInt(0).ToString();
-        当前值文本.text = Mathf.FloorToInt(0).ToString();
-        当前消耗金币文本.text = Mathf.FloorToInt(0).ToString();
+        最小值文本.text = "0";
+        当前值文本.text = "0";
+        当前消耗金币文本.text = "0";
         滑动条.minValue = 0;
         滑动条.value = 0;
         消耗或者赚取的金币 = 0;
@@ -111,7 +111,7 @@ public class 市场交易 : MonoBehaviour
         if (购买还是出售==0)
         {
             int wz = 单例模式<玩家>.单例.负重上限 - 单例模式<玩家>.单例.负重;
-            int jb = Mathf.FloorToInt(单例模式<玩家>.单例.金币 / 2);
+            int jb = 单例模式<玩家>.单例.金币 / 2;
             int xz = Mathf.Min(wz, jb);
             滑动条.maxValue = Mathf.Min(1000, xz);
             最大值文本.text = 滑动条.maxValue.ToString();

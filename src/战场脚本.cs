@@ -254,7 +254,7 @@ public class 战场脚本 : MonoBehaviour
 
         // With no matching units, 0/0 gives NaN as a double, not an exception, and that is
         // formatted into the text.
-        牧师蓝量文本.text = string.Format("全队蓝量({0})", ((double)总蓝量 / (double)总蓝量上限).ToString("0%"));
+        牧师蓝量文本.text = string.Format("全队蓝量({0})", ((double)总蓝量 / 总蓝量上限).ToString("0%"));
     }
 
     public void 更新魔法师蓝量()
@@ -270,7 +270,7 @@ public class 战场脚本 : MonoBehaviour
             }
         }
 
-        魔法师蓝量文本.text = string.Format("全队蓝量({0})", ((double)总蓝量 / (double)总蓝量上限).ToString("0%"));
+        魔法师蓝量文本.text = string.Format("全队蓝量({0})", ((double)总蓝量 / 总蓝量上限).ToString("0%"));
     }
 
     public void 更新箭矢数量()

@@ -77,7 +77,7 @@ public class 招募兵种 : MonoBehaviour
                     {
                         // Slots are found by reading the UI children, which relies on 初始化玩家队伍
                         // having built one slot per squad entry, in the same order.
-                        if (玩家队伍容器.GetChild(j).childCount == 0 && flag == true)
+                        if (玩家队伍容器.GetChild(j).childCount == 0 && flag)
                         {
                             flag = false;
                             // A new 小兵 is built from the template, so the recruited unit's state
@@ -113,7 +113,7 @@ public class 招募兵种 : MonoBehaviour
                     bool flag = true;//是否找到队伍位置数量
                     for (int j = 0; j < 50; j++)
                     {
-                        if (玩家队伍容器.GetChild(j).childCount == 0 && flag == true)
+                        if (玩家队伍容器.GetChild(j).childCount == 0 && flag)
                         {
                             flag = false;
                             玩家.单例.队伍[j] = new 小兵(唤醒兵);

@@ -287,7 +287,7 @@ public class 提示弹框 : MonoBehaviour
     public void 大结局了()
     {
         出征脚本.gameObject.SetActive(false);
-        游戏场景脚本.gameObject.transform.parent.gameObject.SetActive(false);
+        游戏场景脚本.transform.parent.gameObject.SetActive(false);
         大结局页面.SetActive(true);
     }
 

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-//DESIGN.md 里的每项工作一个测试
+//每项工作一个测试
 public class 工作测试 : 场景测试
 {
     void 断言高级招募池()
